@@ -80,8 +80,8 @@ namespace Melmedex.Study.Queries.CreateableItems
             string category = null,
             bool useParentsOfItem = false)
         {
-            // Unlike the other entry points, this returns null, not an empty list, when selection
-            // filtering finds nothing. Callers must handle null.
+            // Like the other entry points, this returns an empty list when selection filtering
+            // finds nothing.
             LocationSet currentSelection = null;
             if (filterToCurrentSelection)
             {
@@ -98,14 +98,14 @@ namespace Melmedex.Study.Queries.CreateableItems
                 }
                 if (currentSelection.IsNullOrEmpty())
                 {
-                    return null;
+                    return new List<string>();
                 }
             }
             // Only types are returned, not categories. A type offered under several categories
-            // appears once per category, even after the per-category Distinct.
+            // appears once.
             IDictionary<string, List<CreationInfo>> uniqueCreatableItems = GetUniqueCreatableItemsCreationInfo(items, currentSelection, category, useParentsOfItem);
 
-            return ConvertCreationInfoToTypeStringList(uniqueCreatableItems);
+            return ConvertCreationInfoToTypeStringList(uniqueCreatableItems).Distinct().ToList();
         }
 
         /// <summary>
