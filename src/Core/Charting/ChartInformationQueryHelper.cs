@@ -21,8 +21,7 @@ namespace Melmedex.Study.Queries.Core.Charting
         /// </summary>
         public static bool IsChartable(UserObject userObject, string memberPath)
         {
-            ITable2 table = GetMember(userObject, memberPath) as ITable2;
-            return table != null && table.ColumnNames.Count >= 2;
+            return GetChartableTable(userObject, memberPath) != null;
         }
 
         /// <summary>
@@ -32,12 +31,12 @@ namespace Melmedex.Study.Queries.Core.Charting
         public static AimChartDTO GetChart(UserObject userObject, string memberPath)
         {
             var chart = new AimChartDTO();
-            if (!IsChartable(userObject, memberPath))
+            ITable2 table = GetChartableTable(userObject, memberPath);
+            if (table == null)
             {
                 return chart;
             }
 
-            var table = (ITable2)GetMember(userObject, memberPath);
             chart.XAxis = table.ColumnNames[0];
             chart.XValues.AddRange(table.Rows.Select(row => row[0]));
             for (int column = 1; column < table.ColumnNames.Count; column++)
@@ -59,7 +58,7 @@ namespace Melmedex.Study.Queries.Core.Charting
                 .ToList();
         }
 
-        private static object GetMember(object owner, string memberPath)
+        private static ITable2 GetChartableTable(object owner, string memberPath)
         {
             object member = owner;
             foreach (string propertyName in memberPath.Split('.'))
@@ -67,7 +66,7 @@ namespace Melmedex.Study.Queries.Core.Charting
                 member = member?.GetType().GetProperty(propertyName)?.GetValue(member);
             }
 
-            return member;
+            return member is ITable2 table && table.ColumnNames.Count >= 2 ? table : null;
         }
     }
 }
