@@ -10,6 +10,7 @@ using Melmedex.Study.Queries.Core;
 using Melmedex.Study.Queries.CreateableItems;
 using Melmedex.Study.Queries.Example;
 using Melmedex.Study.Queries.TaskApi;
+using Melmedex.Study.Tasks;
 using Xunit;
 
 // The platform stand-in holds one open project and one scene, so tests run one at a time.
@@ -200,6 +201,11 @@ namespace Melmedex.Study.Queries.Tests
             Assert.Equal(new[] { "Fluid Region" }, Names(wall.MostApplicableParents));
             Assert.Equal(new[] { "Fluid Region" }, Names(wall.MostApplicableParentsForSelection));
             Assert.Equal(("Wall", "1"), (menu[3].Children[0].Name, menu[3].Children[0].Index));
+
+            // A later physics setup anchored on no user object offers nothing to copy from and breaks no menu.
+            _study.Meshing.Precedes(_study.Project.Add(new Task("Physics Definition") { Anchor = _study.PressureData.GetDataReference() }, "Table Physics"));
+            menu = _creatable.GetOrderedCreatableItemsWithDisplayTextFilteredForEngineeringDatumWithSelectionInfo(items);
+            Assert.Equal(new[] { "Air" }, Names(menu[0].Children[1].TypeSupportsCopyFrom));
         }
 
         [Fact]

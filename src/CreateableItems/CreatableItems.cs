@@ -653,9 +653,10 @@ namespace Melmedex.Study.Queries.CreateableItems
                             // Only downstream tasks of the same task type, other than the selected
                             // task itself, are considered. The source task never offers its own
                             // objects to copy from.
-                            if (dataRef.TryBind<Task>(out var downstreamTask) && downstreamTask.TaskType.Equals(selectedTask.TaskType) && !downstreamTask.Equals(selectedTask))
+                            // A task whose anchor binds to no UserObject has no children to offer.
+                            if (dataRef.TryBind<Task>(out var downstreamTask) && downstreamTask.TaskType.Equals(selectedTask.TaskType) && !downstreamTask.Equals(selectedTask)
+                                && downstreamTask.Anchor.TryBind<UserObject>(out var downstreamAnchorObject))
                             {
-                                var downstreamAnchorObject = downstreamTask.Anchor.Bind<UserObject>();
                                 // Children of the requested type are collected, including moved
                                 // and connected ones. The HashSet removes objects reached through
                                 // more than one downstream task.
